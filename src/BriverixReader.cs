@@ -7,7 +7,6 @@ using Microsoft.Win32.SafeHandles;
 using System.Data.OleDb;
 
 using ADOX;
-using RKLib.ExportData;
 
 namespace Data_Acquisition
 {

@@ -26,6 +26,7 @@ namespace Data_Acquisition
         DATE = 4,
         TIME = 8,
         SESSIONID = 16,
-        READER = 32
+        READER = 32,
+        ALL = RFIDDATA | DATATYPE | DATE | TIME | SESSIONID | READER
     }
 }
