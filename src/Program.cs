@@ -19,7 +19,7 @@ Data_Acquisition.exe PORT BAUD erase
 Data_Acquisition.exe report SESSION";
 
         [STAThread]
-        static int Main(string[] args)
+        internal static int Main(string[] args)
         {
             int baud = 0;
             bool report = args.Length == 2 && args[0] == "report";
