@@ -22,6 +22,26 @@ namespace Data_Acquisition.Tests
         }
 
         [Fact]
+        public void NoTableIsMadeWhereTheDatabaseFileIsMissing()
+        {
+            string home = Environment.GetEnvironmentVariable("HOME");
+            Environment.SetEnvironmentVariable("HOME", Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N")));
+            try
+            {
+                string folder = ApplicationDataFolders.AllUsersApplicationData();
+                Directory.CreateDirectory(folder);
+
+                Assert.ThrowsAny<Exception>(() => new DBTable("Dock").CreateTable());
+                Assert.False(new DBOperation().TableExisted("Dock"));
+                Assert.Empty(Directory.GetFiles(folder));
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("HOME", home);
+            }
+        }
+
+        [Fact]
         public void CreateTableIsFoundByItsExactNameAndListedWithoutSystemTables()
         {
             DBOperation db = Run.Database();

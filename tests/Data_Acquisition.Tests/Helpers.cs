@@ -111,15 +111,13 @@ namespace Data_Acquisition.Tests
     sealed class SimulatedReader : IDisposable
     {
         public readonly string Port;
-        public readonly string Name;
+        readonly string folder = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"));
         readonly Process process;
 
         public SimulatedReader(string name, params string[] records)
         {
-            string folder = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(folder);
             File.WriteAllLines(Path.Combine(folder, "records.txt"), records);
-            Name = name;
             Port = Path.Combine(folder, name);
             string root = AppDomain.CurrentDomain.BaseDirectory;
             while (!File.Exists(Path.Combine(root, "stubs/reader.sh")))
@@ -145,6 +143,7 @@ namespace Data_Acquisition.Tests
         {
             Process.Start("kill", process.Id.ToString()).WaitForExit();
             process.WaitForExit();
+            Directory.Delete(folder, true);
         }
     }
 }
