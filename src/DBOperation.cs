@@ -287,7 +287,7 @@ namespace Data_Acquisition
             }
             catch (Exception ex)
             {
-                MessageBox.Show(" Function addNewData " + ex.Message);
+                MessageBox.Show(" Function GetDataBySessionID " + ex.Message);
             }
             finally
             {
