@@ -4,7 +4,7 @@ namespace Data_Acquisition
     {
         private System.ComponentModel.IContainer components = null;
         protected System.Windows.Forms.DataGridView dataGridView1;
-        protected System.Windows.Forms.StatusStrip statusStrip1;
+        private System.Windows.Forms.StatusStrip statusStrip1;
         protected System.Windows.Forms.ToolStripStatusLabel toolStripStatusLabel1;
 
         protected override void Dispose(bool disposing)
