@@ -39,7 +39,7 @@ namespace Data_Acquisition
             Windows = 0x0024,
         }
 
-        [DllImport("shell32.dll")]
+        [DllImport("shell32.dll", CharSet = CharSet.Unicode)]
         private static extern int SHGetFolderPath(IntPtr hwndOwner, int nFolder, IntPtr hToken, uint dwFlags, [Out] StringBuilder pszPath);
 
         public static string AllUsersDocuments()

@@ -47,11 +47,14 @@ namespace Data_Acquisition
         [NonSerialized]
         private bool is_thread_running;
         /// <summary>
-        /// Replies of fewer than two characters that arrive while the receive thread runs are
-        /// queued here for the command methods to consume; longer lines are reported as tag data.
+        /// While the receive thread runs, the reply to a command sent meanwhile (the first line
+        /// that starts with awaited_reply) is queued here for the command methods to consume;
+        /// other lines are reported as tag data.
         /// </summary>
         [NonSerialized]
         private List<String> nonRFID_DataDataBuffer = new List<string>();
+        [NonSerialized]
+        private string awaited_reply;
 
         #region Public functions
         public BriverixReader(string comPort, int argBaudrate, string Reader, string Description, ReaderSpecification Identification, BriverixReaderAdvancedSetting ADSetting)
@@ -74,8 +77,7 @@ namespace Data_Acquisition
         }
 
         /// <summary>
-        /// Creates the port if needed and opens it. Returns false if construction or Open fails; if
-        /// construction fails, m_SPort stays null and the IsOpen check that follows throws.
+        /// Creates the port if needed and opens it. Returns false if construction or Open fails.
         /// </summary>
         private bool SetAndOpenSerialPort()
         {
@@ -100,7 +102,7 @@ namespace Data_Acquisition
             }
 
             //open SeriaPort   
-            if (!m_SPort.IsOpen)
+            if (result && !m_SPort.IsOpen)
             {
                 try
                 {
@@ -153,6 +155,7 @@ namespace Data_Acquisition
                 throw new Exception("can't connect to " + PortName);
             }
             
+            awaited_reply = is_thread_running ? InfoCMD : null;
             m_SPort.Write(InfoCMD + "\r");
             string tempstr = "";
             try
@@ -191,7 +194,11 @@ namespace Data_Acquisition
             }
             finally
             {
-                CloseSerialPort();
+                // The receive thread keeps the port while reading.
+                if (!is_thread_running)
+                {
+                    CloseSerialPort();
+                }
             }                     
         }
 
@@ -217,6 +224,7 @@ namespace Data_Acquisition
             {
                 Value = "0" + Value;//pack value
             }
+            awaited_reply = is_thread_running ? InfoCMD : null;
             m_SPort.Write(InfoCMD + Value + "\r");
 
             try
@@ -229,9 +237,7 @@ namespace Data_Acquisition
                     }
 
                     do { } while (nonRFID_DataDataBuffer.Count == 0);
-                    // The echo check compares characters 2-3 of the queued line, after the
-                    // two-character command has been removed.
-                    getstr = nonRFID_DataDataBuffer[0].Substring(2);//cut 2 bytes command
+                    getstr = nonRFID_DataDataBuffer[0];
                     if (getstr.Substring(0, 2) == InfoCMD)
                     {
                         result = true;
@@ -248,6 +254,7 @@ namespace Data_Acquisition
                 else
                 {
                     //polling until getstr.ToString() == shouldgetstr
+                    m_SPort.ReadTimeout = TimeOut;
                     do
                     {
                         getstr = m_SPort.ReadTo("\r");
@@ -257,10 +264,14 @@ namespace Data_Acquisition
             }
             catch
             {
+                CloseSerialPort();
                 throw;
             }
-            // The port is closed only on success; an exception propagates with the port left open.
-            CloseSerialPort();
+            // The receive thread keeps the port while reading.
+            if (!is_thread_running)
+            {
+                CloseSerialPort();
+            }
             return result;
         }
 
@@ -434,6 +445,7 @@ namespace Data_Acquisition
             try
             {
                 //write StopOperation
+                awaited_reply = is_thread_running ? "30" : null;
                 m_SPort.Write("30\r");
                 Application.DoEvents();
                 string getstr;
@@ -493,6 +505,7 @@ namespace Data_Acquisition
             try
             {
                 m_SPort.Write("31\r");// command
+                m_SPort.ReadTimeout = TimeOut;
                 //polling until receiving the start command
                 do
                 {
@@ -552,16 +565,11 @@ namespace Data_Acquisition
         /// </summary>
         public override void Disconnect()
         {
-            if (m_SPort == null)
-            {
-                return;
-            }
-
             //close COM port
             try
             {
                 //check COM port
-                if ((m_SPort.IsOpen) && (Status == ReaderStatusEnum.READING))
+                if ((m_SPort != null) && (m_SPort.IsOpen) && (Status == ReaderStatusEnum.READING))
                 {
                     StopRead();
                 }
@@ -918,9 +926,9 @@ namespace Data_Acquisition
         #region Thread function
         /// <summary>
         /// Runs while is_thread_running is set. Lines of two characters or more are raised as live
-        /// tag events stamped with the local time; shorter lines go to the reply queue. Read
-        /// timeouts are ignored; any other error stops the loop, closes the port and raises the
-        /// error event.
+        /// tag events stamped with the local time, but for an awaited reply; shorter lines and
+        /// that reply go to the reply queue. Read timeouts are ignored; any other error stops the
+        /// loop, closes the port and raises the error event.
         /// </summary>
         private void Receive_data()
         {
@@ -938,7 +946,7 @@ namespace Data_Acquisition
                         getstr = m_SPort.ReadTo("\r");
                     }
                     catch (System.TimeoutException) { continue; }
-                    if (getstr.Length >= 2)
+                    if (getstr.Length >= 2 && (awaited_reply == null || !getstr.StartsWith(awaited_reply)))
                     {
                         DateTime datetime = DateTime.Now;
                         TagDataReportArg TagData_Arg = new TagDataReportArg(Name, getstr, datetime, 1, "0", SessionID);
@@ -961,6 +969,7 @@ namespace Data_Acquisition
                         }
                         lock (nonRFID_DataDataBuffer)
                         {
+                            awaited_reply = null;
                             nonRFID_DataDataBuffer.Add(getstr);
                         }                        
                     }

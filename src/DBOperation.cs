@@ -78,7 +78,7 @@ namespace Data_Acquisition
             }
             finally
             {
-                if (m_connection.State != ConnectionState.Open)
+                if (m_connection.State == ConnectionState.Open)
                 {
                     m_connection.Close();
                 }
@@ -90,26 +90,34 @@ namespace Data_Acquisition
         {
             bool blExist = false;
             // Only whether a first matching row exists is read. Unlike the other methods, errors
-            // from opening or querying are not caught here.
+            // from opening or querying are not caught here; the connection is closed all the same.
             string sql = @"SELECT * FROM " + QuoteTableName(TableName) + " WHERE RFID_Data = ?";
             OleDbCommand oCmd = new OleDbCommand(sql, m_connection);
             oCmd.Parameters.AddWithValue("@RFIDData", RFIDData ?? string.Empty);
-            if (m_connection.State != ConnectionState.Open)
+            try
             {
-                m_connection.Open();
+                if (m_connection.State != ConnectionState.Open)
+                {
+                    m_connection.Open();
+                }
+                OleDbDataReader search_reader = oCmd.ExecuteReader();
+                if (search_reader.Read())
+                {
+                    blExist = true;
+                }
+                if (m_connection.State == ConnectionState.Open)
+                {
+                    m_connection.Close();
+                }
+                search_reader.Close();
+                if (m_connection.State != ConnectionState.Open)
+                {
+                    m_connection.Close();
+                }
             }
-            OleDbDataReader search_reader = oCmd.ExecuteReader();
-            if (search_reader.Read())
+            finally
             {
-                blExist = true;
-            }
-            if (m_connection.State == ConnectionState.Open)
-            {
-                m_connection.Close();
-            }
-            search_reader.Close();
-            if (m_connection.State != ConnectionState.Open)
-            {
+                // Closing the connection also closes a reader left open by an error.
                 m_connection.Close();
             }
 
@@ -240,7 +248,7 @@ namespace Data_Acquisition
             }
             finally
             {
-                if (m_connection.State != ConnectionState.Open)
+                if (m_connection.State == ConnectionState.Open)
                 {
                     m_connection.Close();
                 }
@@ -291,7 +299,7 @@ namespace Data_Acquisition
             }
             finally
             {
-                if (m_connection.State != ConnectionState.Open)
+                if (m_connection.State == ConnectionState.Open)
                 {
                     m_connection.Close();
                 }
@@ -322,7 +330,7 @@ namespace Data_Acquisition
             }
             finally
             {
-                if (m_connection.State != ConnectionState.Open)
+                if (m_connection.State == ConnectionState.Open)
                 {
                     m_connection.Close();
                 }

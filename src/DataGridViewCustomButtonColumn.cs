@@ -54,8 +54,7 @@ namespace Data_Acquisition
        public DataGridViewCustomButtonCell()
                : base()
            {
-               // Cells start enabled with no caption; the caption is filled from the cell value on
-               // the first enabled paint.
+               // Cells start enabled with no caption; until one is set, the cell value is shown.
                this.enabledValue = true;
                this.buttonText = "";
         }
@@ -107,9 +106,9 @@ namespace Data_Acquisition
                //If the cell value is not an empty string,
                //Draw the button cell text.
                //Empty string indicates null
-               if (this.FormattedValue is String && (string)this.FormattedValue != "")
+               if (formattedValue is String && (string)formattedValue != "")
                {
-                   TextRenderer.DrawText(graphics, (string)this.FormattedValue, newFont, buttonBounds, SystemColors.GrayText);
+                   TextRenderer.DrawText(graphics, (string)formattedValue, newFont, buttonBounds, SystemColors.GrayText);
 
                }
                
@@ -133,10 +132,8 @@ namespace Data_Acquisition
                        advancedBorderStyle);
                }
 
-               // Caption is captured once from the formatted value; later value changes are not
-               // shown while ButtonText is non-empty.
-               if (this.buttonText =="" && this.FormattedValue is String && (string)this.FormattedValue != "" )
-               this.buttonText = (string)this.FormattedValue;              
+               // Caption is ButtonText when set, else the painted row's formatted value.
+               if (this.buttonText != "" || !(formattedValue is String))
                formattedValue = this.buttonText;
 
                // Empty formatted value stops the base cell drawing its own caption under the
@@ -144,8 +141,9 @@ namespace Data_Acquisition
                base.Paint(graphics, clipBounds, buttonBounds, rowIndex, elementState, value,
                 "", errorText, cellStyle, advancedBorderStyle, paintParts);
 
-               TextRenderer.DrawText(graphics, this.buttonText, newFont, buttonBounds, SystemColors.MenuText);
+               TextRenderer.DrawText(graphics, (string)formattedValue, newFont, buttonBounds, SystemColors.MenuText);
            }
+           newFont.Dispose();
        }
    }
   

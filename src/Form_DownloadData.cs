@@ -50,14 +50,16 @@ namespace Data_Acquisition
             sessionIDList = operation.getSessionIDFromTables(tableNames);
             
             // prompt user to enter sessionID
-            SessionIDDlg sessiondlg = new SessionIDDlg(sessionIDList);
-            sessiondlg.StartPosition = FormStartPosition.CenterScreen;
-            sessiondlg.comboBox_SessionID.Focus();
-            sessiondlg.ShowDialog();
-            if (sessiondlg.DialogResult == System.Windows.Forms.DialogResult.OK)
-                sessionID = sessiondlg.comboBox_SessionID.Text;
-            else
-                return;
+            using (SessionIDDlg sessiondlg = new SessionIDDlg(sessionIDList))
+            {
+                sessiondlg.StartPosition = FormStartPosition.CenterScreen;
+                sessiondlg.comboBox_SessionID.Focus();
+                sessiondlg.ShowDialog();
+                if (sessiondlg.DialogResult == System.Windows.Forms.DialogResult.OK)
+                    sessionID = sessiondlg.comboBox_SessionID.Text;
+                else
+                    return;
+            }
             // Rows are written one at a time. On the first failure the message shows and the
             // method returns. Rows already written stay saved, and the reader is not erased.
             foreach (System.Data.DataRow row in m_dataSource.Rows)

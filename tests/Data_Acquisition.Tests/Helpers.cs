@@ -124,14 +124,22 @@ namespace Data_Acquisition.Tests
             {
                 root = Path.GetDirectoryName(root.TrimEnd('/'));
             }
-            ProcessStartInfo start = new ProcessStartInfo("bash", "\"" + root + "/stubs/reader.sh\" \"" + Port + "\" \"" + folder + "/records.txt\"")
+            process = StartDevice("\"" + root + "/stubs/reader.sh\" \"" + Port + "\" \"" + folder + "/records.txt\"");
+        }
+
+        // Starts bash with these arguments, without the program's LD_PRELOAD, and waits for its
+        // first line: the device is then on its port.
+        public static Process StartDevice(string arguments)
+        {
+            ProcessStartInfo start = new ProcessStartInfo("bash", arguments)
             {
                 UseShellExecute = false,
                 RedirectStandardOutput = true
             };
             start.EnvironmentVariables.Remove("LD_PRELOAD");
-            process = Process.Start(start);
+            Process process = Process.Start(start);
             process.StandardOutput.ReadLine();
+            return process;
         }
 
         public int Run(out string output, params string[] command)
@@ -144,6 +152,24 @@ namespace Data_Acquisition.Tests
             Process.Start("kill", process.Id.ToString()).WaitForExit();
             process.WaitForExit();
             Directory.Delete(folder, true);
+        }
+    }
+
+    // A device on a pseudo-terminal that answers nothing, kept open like the reader stand-in's.
+    sealed class SilentDevice : IDisposable
+    {
+        public readonly string Port = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"));
+        readonly Process process;
+
+        public SilentDevice()
+        {
+            process = SimulatedReader.StartDevice("-c 'socat pty,raw,echo=0,link=" + Port + " SYSTEM:\"cat >/dev/null\" & while [ ! -e " + Port + " ]; do sleep 0.1; done; exec 3<>" + Port + "; echo; wait'");
+        }
+
+        public void Dispose()
+        {
+            Process.Start("pkill", "-P " + process.Id).WaitForExit();
+            process.WaitForExit();
         }
     }
 }

@@ -61,12 +61,20 @@ namespace Data_Acquisition.Tests
         [Fact]
         public void ApplicationDataFoldersLieUnderTheShellFolder()
         {
-            string expected = Environment.GetEnvironmentVariable("HOME") + "\\Briverix\\RFIDDATA";
-
-            Assert.Equal(expected, ApplicationDataFolders.AllUsersApplicationData());
-            Assert.Equal(expected, ApplicationDataFolders.AllUsersDocuments());
-            Assert.Equal(expected, ApplicationDataFolders.CurrentUserDocuments());
-            Assert.Equal(expected, ApplicationDataFolders.CurrentUserApplicationData());
+            string home = Environment.GetEnvironmentVariable("HOME");
+            string expected = home + "/Dépôt 東\\Briverix\\RFIDDATA";
+            Environment.SetEnvironmentVariable("HOME", home + "/Dépôt 東");
+            try
+            {
+                Assert.Equal(expected, ApplicationDataFolders.AllUsersApplicationData());
+                Assert.Equal(expected, ApplicationDataFolders.AllUsersDocuments());
+                Assert.Equal(expected, ApplicationDataFolders.CurrentUserDocuments());
+                Assert.Equal(expected, ApplicationDataFolders.CurrentUserApplicationData());
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("HOME", home);
+            }
         }
     }
 }

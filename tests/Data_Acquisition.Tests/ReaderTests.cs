@@ -3,6 +3,7 @@ using System.Data;
 using System.IO;
 using System.Linq;
 using System.Threading;
+using System.Threading.Tasks;
 using System.Windows.Forms;
 using Xunit;
 
@@ -20,6 +21,14 @@ namespace Data_Acquisition.Tests
                 Thread.Sleep(1500);
                 return "";
             }
+        }
+
+        // Runs the call on another thread, which must end within ten seconds.
+        static Task InTime(Action call)
+        {
+            Task task = Task.Run(call);
+            Assert.True(((IAsyncResult)task).AsyncWaitHandle.WaitOne(10000));
+            return task;
         }
 
         static string[] Download(SimulatedReader reader, params string[] command)
@@ -184,6 +193,48 @@ namespace Data_Acquisition.Tests
                 }
                 Assert.Contains("Erased: True", output);
                 Assert.Empty(Download(reader, "all"));
+            }
+        }
+
+        [Fact]
+        public void CommandsWhileReadingAreAnsweredAndTheReadingGoesOn()
+        {
+            using (SimulatedReader device = new SimulatedReader("ttyBusy", Records))
+            {
+                BriverixReader reader = new BriverixReader(device.Port, 9600, "ttyBusy", "", BriverixReaderInfoList.ModelList[0], new BriverixReaderAdvancedSetting());
+                System.Collections.Concurrent.ConcurrentQueue<string> tags = new System.Collections.Concurrent.ConcurrentQueue<string>();
+                reader.DataReceivingEvent += arg => tags.Enqueue(arg.m_RFID_DataData);
+                string status = null;
+                bool set = false;
+
+                reader.StartRead(0, "S");
+                System.IO.Ports.SerialPort port = reader.SPort;
+                InTime(() => { status = reader.GetReaderStatus(); set = reader.SetBank("02"); });
+                int before = tags.Count;
+                Thread.Sleep(1000);
+                Assert.True(tags.Count > before);
+                Assert.Same(port, reader.SPort);
+                reader.StopRead();
+                reader.Disconnect();
+
+                Assert.Equal(ReaderStatusEnum.READING, status);
+                Assert.True(set);
+                Assert.All(tags, tag => Assert.Contains(tag, Records.Select(r => r.Split(' ')[1])));
+                Assert.Equal(ReaderStatusEnum.DISCONNECTED, reader.Status);
+            }
+        }
+
+        [Fact]
+        public void AReaderThatDoesNotAnswerTimesOutAndReleasesThePort()
+        {
+            using (SilentDevice device = new SilentDevice())
+            {
+                BriverixReader reader = new BriverixReader(device.Port, 9600, "ttySilent", "", BriverixReaderInfoList.ModelList[0], new BriverixReaderAdvancedSetting());
+
+                Assert.IsType<TimeoutException>(InTime(() => reader.SetBank("02")).Exception.InnerException);
+                Assert.Null(reader.SPort);
+                Assert.IsType<TimeoutException>(InTime(reader.StartAutoReading).Exception.InnerException);
+                reader.ReseteConnection();
             }
         }
 
