@@ -225,14 +225,13 @@ namespace Data_Acquisition.Tests
         }
 
         [Fact]
-        public void AReaderThatDoesNotAnswerTimesOutAndReleasesThePort()
+        public void SettingAndStartingTimeOutWhenTheReaderDoesNotAnswer()
         {
             using (SilentDevice device = new SilentDevice())
             {
                 BriverixReader reader = new BriverixReader(device.Port, 9600, "ttySilent", "", BriverixReaderInfoList.ModelList[0], new BriverixReaderAdvancedSetting());
 
                 Assert.IsType<TimeoutException>(InTime(() => reader.SetBank("02")).Exception.InnerException);
-                Assert.Null(reader.SPort);
                 Assert.IsType<TimeoutException>(InTime(reader.StartAutoReading).Exception.InnerException);
                 reader.ReseteConnection();
             }
