@@ -52,7 +52,7 @@ namespace Data_Acquisition
         /// other lines are reported as tag data.
         /// </summary>
         [NonSerialized]
-        private List<String> nonRFID_DataDataBuffer = new List<string>();
+        private List<String> nonRFIDDataBuffer = new List<string>();
         [NonSerialized]
         private string awaited_reply;
 
@@ -162,17 +162,17 @@ namespace Data_Acquisition
             {
                 if (is_thread_running)
                 {
-                    if (nonRFID_DataDataBuffer == null)
+                    if (nonRFIDDataBuffer == null)
                     {
-                        nonRFID_DataDataBuffer = new List<string>();
+                        nonRFIDDataBuffer = new List<string>();
                     }
 
                     // Busy-waits, without a timeout, until the receive thread queues a reply.
-                    do { } while (nonRFID_DataDataBuffer.Count == 0);                    
-                    tempstr = nonRFID_DataDataBuffer[0].Substring(2);
-                    lock (nonRFID_DataDataBuffer)
+                    do { } while (nonRFIDDataBuffer.Count == 0);                    
+                    tempstr = nonRFIDDataBuffer[0].Substring(2);
+                    lock (nonRFIDDataBuffer)
                     {
-                        nonRFID_DataDataBuffer.RemoveAt(0);
+                        nonRFIDDataBuffer.RemoveAt(0);
                     }                    
                     return tempstr;// return value
                 }
@@ -231,13 +231,13 @@ namespace Data_Acquisition
             {
                 if (is_thread_running)
                 {
-                    if (nonRFID_DataDataBuffer == null)
+                    if (nonRFIDDataBuffer == null)
                     {
-                        nonRFID_DataDataBuffer = new List<string>();
+                        nonRFIDDataBuffer = new List<string>();
                     }
 
-                    do { } while (nonRFID_DataDataBuffer.Count == 0);
-                    getstr = nonRFID_DataDataBuffer[0];
+                    do { } while (nonRFIDDataBuffer.Count == 0);
+                    getstr = nonRFIDDataBuffer[0];
                     if (getstr.Substring(0, 2) == InfoCMD)
                     {
                         result = true;
@@ -246,9 +246,9 @@ namespace Data_Acquisition
                     {
                         result = false;
                     }
-                    lock (nonRFID_DataDataBuffer)
+                    lock (nonRFIDDataBuffer)
                     {
-                        nonRFID_DataDataBuffer.RemoveAt(0);
+                        nonRFIDDataBuffer.RemoveAt(0);
                     }
                 }
                 else
@@ -451,18 +451,18 @@ namespace Data_Acquisition
                 string getstr;
                 if (is_thread_running)
                 {
-                    if (nonRFID_DataDataBuffer == null)
+                    if (nonRFIDDataBuffer == null)
                     {
-                        nonRFID_DataDataBuffer = new List<string>();
+                        nonRFIDDataBuffer = new List<string>();
                     }
 
                     // Busy-waits without a timeout for the receive thread to queue the reply.
-                    do { } while (nonRFID_DataDataBuffer.Count == 0);
-                    getstr = nonRFID_DataDataBuffer[0];
+                    do { } while (nonRFIDDataBuffer.Count == 0);
+                    getstr = nonRFIDDataBuffer[0];
                    
-                    lock (nonRFID_DataDataBuffer)
+                    lock (nonRFIDDataBuffer)
                     {
-                        nonRFID_DataDataBuffer.RemoveAt(0);
+                        nonRFIDDataBuffer.RemoveAt(0);
                     }
                 }
                 else
@@ -963,25 +963,25 @@ namespace Data_Acquisition
                     }
                     else
                     {
-                        if (nonRFID_DataDataBuffer == null)
+                        if (nonRFIDDataBuffer == null)
                         {
-                            nonRFID_DataDataBuffer = new List<string>();
+                            nonRFIDDataBuffer = new List<string>();
                         }
-                        lock (nonRFID_DataDataBuffer)
+                        lock (nonRFIDDataBuffer)
                         {
                             awaited_reply = null;
-                            nonRFID_DataDataBuffer.Add(getstr);
+                            nonRFIDDataBuffer.Add(getstr);
                         }                        
                     }
                 }
                 catch (Exception ex)
                 {
-                    ReceiveDataErrorArg TagData_Arg = new ReceiveDataErrorArg(Name, ex.Message);
+                    ReceiveDataErrorArg Error_Arg = new ReceiveDataErrorArg(Name, ex.Message);
                     lock ((object)is_thread_running) { is_thread_running = false; }
                     CloseSerialPort();
                     try
                     {
-                        invokeDataReceivingErrorEvent(TagData_Arg);
+                        invokeDataReceivingErrorEvent(Error_Arg);
                     }
                     catch { }                                                    
                     return;
@@ -1043,7 +1043,7 @@ namespace Data_Acquisition
     public class TagDataReportArg : EventArgs
     {
         public String m_Reader;
-        public String m_RFID_DataData;
+        public String m_RFIDData;
         public DateTime m_TimeStamp;
         public ushort m_AntennaID;
         public String m_RSSI;
@@ -1053,7 +1053,7 @@ namespace Data_Acquisition
                                 ushort AnnID, String RSSI, String SessionID)
         {
             m_Reader = reportReader;
-            m_RFID_DataData = RFID_Data;
+            m_RFIDData = RFID_Data;
             m_TimeStamp = time;
             m_AntennaID = AnnID;
             m_RSSI = RSSI;

@@ -124,7 +124,7 @@ Data_Acquisition.exe report SESSION";
 
         static DisplayData ToDisplayData(BriverixReader reader, TagDataReportArg arg)
         {
-            return new DisplayData(arg.m_RFID_DataData, arg.m_AntennaID.ToString(), arg.m_RSSI, arg.m_TimeStamp,
+            return new DisplayData(arg.m_RFIDData, arg.m_AntennaID.ToString(), arg.m_RSSI, arg.m_TimeStamp,
                 arg.m_Reader, arg.m_SessionID, reader.AdvanceSetting.m_MemoryBank.BankName);
         }
 

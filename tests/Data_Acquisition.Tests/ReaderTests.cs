@@ -203,7 +203,7 @@ namespace Data_Acquisition.Tests
             {
                 BriverixReader reader = new BriverixReader(device.Port, 9600, "ttyBusy", "", BriverixReaderInfoList.ModelList[0], new BriverixReaderAdvancedSetting());
                 System.Collections.Concurrent.ConcurrentQueue<string> tags = new System.Collections.Concurrent.ConcurrentQueue<string>();
-                reader.DataReceivingEvent += arg => tags.Enqueue(arg.m_RFID_DataData);
+                reader.DataReceivingEvent += arg => tags.Enqueue(arg.m_RFIDData);
                 string status = null;
                 bool set = false;
 
