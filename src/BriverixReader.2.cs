@@ -69,7 +69,7 @@ namespace Data_Acquisition
         public BriverixReader(string comPort, int argBaudrate, string Reader, string Description, ReaderSpecification Identification, string SessionID, BriverixReaderAdvancedSetting ADSetting)
             : base(Reader, Description, PORTTYPE.SERIAL, comPort, Identification, SessionID)
         {
-            Baudrate = Convert.ToInt32(argBaudrate);
+            Baudrate = argBaudrate;
             m_SPort = null;
             receive_data = new Thread(Receive_data);
             is_thread_running = false;

@@ -61,10 +61,9 @@ namespace Data_Acquisition
             {
                 ADOX.Catalog cat = new ADOX.Catalog();
                 cat.let_ActiveConnection(strConnectionString);
-                ADOX.Table tbl = new ADOX.Table();
                 // Looking up a name that is not in the catalog throws, which the empty catch
                 // hides.
-                tbl = cat.Tables[CurrentName];
+                ADOX.Table tbl = cat.Tables[CurrentName];
                 tbl.Name = newName;
                 cat = null;
                 tbl = null;
@@ -154,7 +153,7 @@ namespace Data_Acquisition
         public int m_DataLen;
         public DataLength()
         {
-            m_DataLen = (int)4;
+            m_DataLen = 4;
         }
         public DataLength(int len)
         {
@@ -174,7 +173,7 @@ namespace Data_Acquisition
             }
             else
             {
-                return (((int)m_DataLen).ToString("X"));
+                return m_DataLen.ToString("X");
             }
 
         }
@@ -193,7 +192,7 @@ namespace Data_Acquisition
 
         public StartAddress(int startAddress)
         {
-            m_startAdd = (int)startAddress;
+            m_startAdd = startAddress;
         }
         public StartAddress()
         {
@@ -206,11 +205,11 @@ namespace Data_Acquisition
         {
             if (m_startAdd < 16)
             {
-                return "0" + (((int)m_startAdd).ToString("X"));
+                return "0" + m_startAdd.ToString("X");
             }
             else
             {
-                return (((int)m_startAdd).ToString("X"));
+                return m_startAdd.ToString("X");
             }
         }
     }
@@ -261,7 +260,7 @@ namespace Data_Acquisition
         /// <summary>
         /// A ROSpec ID of zero marks an idle reader with no read spec running.
         /// </summary>
-        protected const UInt32 READERIDLEIOSPECID = (UInt32)0;
+        protected const UInt32 READERIDLEROSPECID = 0;
 
         private string m_Name;
         private string m_Description;

@@ -44,10 +44,9 @@ namespace Data_Acquisition
             DBOperation operation = new DBOperation();
             string sessionID;
             List<string> tableNames = new List<string>();
-            List<string> sessionIDList = new List<string>();
             tableNames.Add(m_dataSource.TableName);
             //check if sessionID exist in database.
-            sessionIDList = operation.getSessionIDFromTables(tableNames);
+            List<string> sessionIDList = operation.getSessionIDFromTables(tableNames);
             
             // prompt user to enter sessionID
             using (SessionIDDlg sessiondlg = new SessionIDDlg(sessionIDList))
